@@ -11,6 +11,7 @@ public class OnLoadGameConroller : MonoBehaviour
 	void Start () 
     {
         button = GetComponent<Button>();
+        button.onClick.AddListener(OnClick);
     }
 
     private void OnClick()
