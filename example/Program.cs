@@ -39,7 +39,7 @@ public static class Scene
 				Thread.Sleep((int)(Engine.step * 1000));
 			}
 			Input.axes["Horizontal"] = 0f;
-			if (player != null) Console.WriteLine("player at " + player.transform.position);
+			if (player != null) Console.WriteLine("player at " + player.transform.position + (player.transform.localScale.x < 0 ? " facing left" : " facing right"));
 		}
 	}
 

@@ -43,9 +43,12 @@ public class GameController : MonoBehaviour
 		DataLoader loader = DataLoader.instance;
 		if (isLoading)
 		{
-			LoadScreenPanel.LoadScreenState state = !loader.IsLoadData ? LoadScreenPanel.LoadScreenState.loadData
-				: loader.ImageDownloadProgress < 1 ? LoadScreenPanel.LoadScreenState.loadImage : LoadScreenPanel.LoadScreenState.complete;
-			ui.loadScreenPanel.UpdateContent(state, loader.IsLoadData ? loader.ImageDownloadProgress : loader.DataDownloadProgress);
+			if (!loader.IsLoadData)
+				ui.loadScreenPanel.UpdateContent(LoadScreenPanel.LoadScreenState.loadData, loader.DataDownloadProgress);
+			else if (loader.ImageDownloadProgress < 1)
+				ui.loadScreenPanel.UpdateContent(LoadScreenPanel.LoadScreenState.loadImage, loader.ImageDownloadProgress);
+			else
+				ui.loadScreenPanel.UpdateContent(LoadScreenPanel.LoadScreenState.complete, 1);
 		}
 		if (!isRunning)
 		{

@@ -49,6 +49,7 @@ public class WikidataTests
 		Directory.Delete(pictures, true);
 		Directory.CreateDirectory(pictures);
 		Until(() => GameObject.Find("StartButton") != null);
+		Assert.Equal(1f, DataLoader.instance.DataDownloadProgress);
 		Assert.Equal(new[] { "Claude Monet", "El Greco", "Francisco Goya", "Leonardo da Vinci", "Rembrandt", "Vincent van Gogh" },
 			DataLoader.instance.proData.Select(d => d.Title).OrderBy(t => t));
 		Assert.All(DataLoader.instance.proData, d => AssertPng(pictures + d.QID + ".png"));
