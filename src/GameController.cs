@@ -121,11 +121,12 @@ public class GameController : MonoBehaviour
 	public void ShowSummary()
 	{
 		UIManager ui = UIManager.instance;
-		ui.summeryPanel.Show(Score, Score > highscore);
+		int score = Score;
+		ui.summeryPanel.Show(score, score > highscore);
 		ui.summeryInventoryList.UpdateList(inventory);
-		if (Score > highscore)
+		if (score > highscore)
 		{
-			highscore = Score;
+			highscore = score;
 		}
 	}
 }
