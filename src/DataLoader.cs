@@ -56,6 +56,7 @@ public class DataLoader : MonoBehaviour
         isReady = false;
         response = null;
         dataDownloadProgress = 0;
+        File.Delete("ArtistOne.json");
 
         StartCoroutine(sparql.ArtistUndBilder("ArtistOne"));
     }
@@ -130,8 +131,8 @@ public class DataLoader : MonoBehaviour
             return;
         }
 
-        // response is null only after a reset, so processing runs once per StartArtistDataLoader,
-        // as soon as the file is present.
+        // response is null only after a reset, which deletes the previous file, so processing runs
+        // once per StartArtistDataLoader, as soon as the new file is present.
         if(response == null && File.Exists("ArtistOne.json")){
             ProcessingArtistData();
         }

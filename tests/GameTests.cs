@@ -104,13 +104,14 @@ public class GameTests
 	[Fact]
 	public void TheLoadScreenShowsTheArtistsLoadingThenThePicturesThenTheStartButton()
 	{
-		string ann = "{\"artist\":{\"value\":\"http://e/Q1\"},\"artName\":{\"value\":\"Ann\"},\"ABClink\":{\"value\":\"http://p/\"}}";
-		File.WriteAllText("ArtistOne.json", "{\"results\":{\"bindings\":[" + ann + "," + ann + "," + ann.Replace("Q1", "Q2").Replace("Ann", "Bob") + "]}}");
+		string stale = "{\"artist\":{\"value\":\"http://e/Q1\"},\"artName\":{\"value\":\"Ann\"},\"ABClink\":{\"value\":\"http://p/\"}}";
+		File.WriteAllText("ArtistOne.json", "{\"results\":{\"bindings\":[" + stale + "]}}");
 		Scene.Build();
 		Frames(1);
 		LoadScreenPanel load = UIManager.instance.loadScreenPanel;
 		Assert.Equal("load artist information ...", load.progressText.text);
-		Assert.Equal(new[] { "Q1 Ann", "Q2 Bob" }, DataLoader.instance.proData.Select(d => d.QID + " " + d.Title).OrderBy(s => s));
+		Until(() => DataLoader.instance.IsLoadData);
+		Assert.Contains("Q301 El Greco http://upload.wikimedia.org/wikipedia/commons/toledo.png", DataLoader.instance.proData.Select(d => d.QID + " " + d.Title + " " + d.url));
 		Frames(1);
 		Assert.Equal("load pictures ...", load.progressText.text);
 		Until(() => load.startButton.gameObject.activeInHierarchy);
