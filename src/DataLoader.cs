@@ -96,7 +96,7 @@ public class DataLoader : MonoBehaviour
 
             JSONObject Name = CorpusNamenBindings[i].GetField("artist");
 
-            string fullName = Name.GetField("value").ToString();
+            string fullName = Name.GetField("value").str;
 
             // The artist URI is the de-duplication key, so each artist contributes at most one
             // work.
@@ -107,10 +107,10 @@ public class DataLoader : MonoBehaviour
                 string[] vorname_nachnameQid = fullName.Split('/');
                 JSONObject vonaName = CorpusNamenBindings[i].GetField("artName");
                 JSONObject ABClink = CorpusNamenBindings[i].GetField("ABClink");
-				string url = ABClink.GetField("value").ToString();
+				string url = ABClink.GetField("value").str;
 
 				ProductData data = new ProductData(vorname_nachnameQid[vorname_nachnameQid.Length - 1],
-                                                   vonaName.GetField("value").ToString(),
+                                                   vonaName.GetField("value").str,
                                                    url.ToString());
 
                 proData.Add(data);

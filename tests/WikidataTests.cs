@@ -21,7 +21,7 @@ public class WikidataTests
 		runner.StartCoroutine(sparql.ArtistUndSkulpturen("Sculptures"));
 		Until(() => File.Exists("Sculptures.json"));
 		JSONObject bindings = sparql.getJSONfromFile("Sculptures.json").GetField("results").GetField("bindings");
-		Assert.Equal("David", bindings[0].GetField("itemName").GetField("value").ToString());
+		Assert.Equal("David", bindings[0].GetField("itemName").GetField("value").str);
 		Assert.Equal(1, bindings.Count);
 
 		runner.StartCoroutine(sparql.GetJSONforQNumber("Entity", "Q5582"));

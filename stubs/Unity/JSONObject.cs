@@ -1,4 +1,4 @@
-// Replacement of the JSONObject library: the members the game reads, over System.Text.Json. A string prints bare.
+// Replacement of the JSONObject library: the members the game reads, over System.Text.Json. A string prints quoted, as JSON.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -39,5 +39,5 @@ public class JSONObject
 
 	public JSONObject GetField(string name) => type == Type.OBJECT && element.TryGetProperty(name, out JsonElement value) ? new JSONObject(value) : null;
 
-	public override string ToString() => type == Type.STRING ? str : element.GetRawText();
+	public override string ToString() => element.GetRawText();
 }
