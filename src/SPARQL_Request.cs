@@ -45,8 +45,9 @@ public class SPARQL_Request {
         // Each request replaces response, so progress and text always refer to the latest request.
         response = new WWW(RequestUrl + "&query=" + WWW.EscapeURL(query));
         yield return response;
-        // Save JSON
-        saveAsJSON(fileName, response.text);
+        // Save JSON, unless the request failed
+        if (string.IsNullOrEmpty(response.error)) saveAsJSON(fileName, response.text);
+        else Debug.Log(response.error);
     }
 
     public IEnumerator ArtistUndSkulpturen(string fileName)
@@ -55,8 +56,9 @@ public class SPARQL_Request {
         string query = string.Format(ArtisUnd, Struktur);
         response = new WWW(RequestUrl + "&query=" + WWW.EscapeURL(query));
         yield return response;
-        // Save JSON
-        saveAsJSON(fileName, response.text);
+        // Save JSON, unless the request failed
+        if (string.IsNullOrEmpty(response.error)) saveAsJSON(fileName, response.text);
+        else Debug.Log(response.error);
     }
 
     public IEnumerator GetJSONforQNumber(string fileName, string QNumber)
@@ -67,8 +69,9 @@ public class SPARQL_Request {
         response = new WWW(queryURL);
         yield return response;
 
-        // Save JSON
-        saveAsJSON(fileName, response.text);
+        // Save JSON, unless the request failed
+        if (string.IsNullOrEmpty(response.error)) saveAsJSON(fileName, response.text);
+        else Debug.Log(response.error);
     }
 
     /// <summary>

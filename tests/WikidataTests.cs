@@ -27,6 +27,13 @@ public class WikidataTests
 		runner.StartCoroutine(sparql.GetJSONforQNumber("Entity", "Q5582"));
 		Until(() => File.Exists("Entity.json"));
 		Assert.Contains("\"en\":{\"language\":\"en\",\"value\":\"Vincent van Gogh\"}", sparql.getJSONfromFile("Entity.json").ToString());
+
+		Printed();
+		runner.StartCoroutine(sparql.GetJSONforQNumber("Entity", "Q0"));
+		Until(() => sparql.response.isDone);
+		Frames(1);
+		Assert.Contains("404", Printed());
+		Assert.Contains("Vincent van Gogh", File.ReadAllText("Entity.json"));
 	}
 
 	[Fact]

@@ -185,10 +185,12 @@ public class WWW
 		client.GetByteArrayAsync(url).ContinueWith(task =>
 		{
 			if (task.IsCompletedSuccessfully) data = task.Result;
+			else error = task.Exception.InnerException.Message;
 			done = true;
 		});
 	}
 
+	public string error { get; private set; }
 	public bool isDone => done;
 	public float progress => done ? 1f : 0f;
 	public string text => System.Text.Encoding.UTF8.GetString(data);

@@ -44,8 +44,8 @@ public static class WikidataServer
 		byte[] body = new byte[0];
 		if (path == "/query.wikidata.org/bigdata/namespace/wdq/sparql")
 			body = Encoding.UTF8.GetBytes(Query(context.Request.QueryString["query"]));
-		else if (path.StartsWith("/www.wikidata.org/wiki/Special:EntityData/"))
-			body = Encoding.UTF8.GetBytes(EntityData(Path.GetFileNameWithoutExtension(path)));
+		else if (path.StartsWith("/www.wikidata.org/wiki/Special:EntityData/") && EntityData(Path.GetFileNameWithoutExtension(path)) is string entity)
+			body = Encoding.UTF8.GetBytes(entity);
 		else if (File.Exists(file))
 			body = File.ReadAllBytes(file);
 		else
@@ -76,6 +76,6 @@ public static class WikidataServer
 		var labels = graph.GetTriplesWithSubjectPredicate(graph.CreateUriNode(new Uri(Entity + qid)), graph.CreateUriNode(new Uri(Rdfs + "label")))
 			.Select(t => (ILiteralNode)t.Object)
 			.ToDictionary(label => label.Language, label => new { language = label.Language, value = label.Value });
-		return JsonSerializer.Serialize(new { entities = new Dictionary<string, object> { [qid] = new { title = qid, labels } } });
+		return labels.Count == 0 ? null : JsonSerializer.Serialize(new { entities = new Dictionary<string, object> { [qid] = new { title = qid, labels } } });
 	}
 }
