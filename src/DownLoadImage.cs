@@ -26,11 +26,12 @@ public class DownLoadImage : MonoBehaviour
     void Update()
     {
         // The PNG is written once, on the first frame after the download. The target
-        // Resources/Pictures folder must already exist.
+        // Resources/Pictures folder is made first, as a built player has none.
         if (imageLoaded && !imageSaved)
         {
             byte[] b = texture.EncodeToPNG();
 
+            Directory.CreateDirectory(Application.dataPath + "/Resources/Pictures");
             FileStream fs = File.Create(Application.dataPath + "/Resources/Pictures/" + proObject.Data.QID.ToString() + ".png");
             BinaryWriter bw = new BinaryWriter(fs);
 

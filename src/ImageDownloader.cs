@@ -24,6 +24,7 @@ public class ImageDownloader : MonoBehaviour
 			WWW www = new WWW(items[i].url);
 			yield return www;
 
+			Directory.CreateDirectory(Application.dataPath + "/Resources/Pictures");
 			File.WriteAllBytes(Application.dataPath + "/Resources/Pictures/" + items[i].QID + ".png", www.texture.EncodeToPNG());
 			progress = (i + 1f) / items.Count;
 		}

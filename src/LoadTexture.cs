@@ -22,6 +22,7 @@ public class LoadTexture : MonoBehaviour
 
         // The bytes are PNG encoded even though the file name ends in .jpg.
         var bytes = tex.EncodeToPNG();
+        Directory.CreateDirectory(Application.dataPath + "/Resources/Pictures");
         var file = File.Create(Application.dataPath + "/Resources/Pictures/0.jpg");
         var binary = new BinaryWriter(file);
         binary.Write(bytes);
