@@ -52,7 +52,7 @@ public class CharMovement : MonoBehaviour {
 		}
 
 		// Only colliders on grabbedItemMask can be hit.
-		RaycastHit2D hit = Physics2D.CircleCast(rigBody2D.position, 2f, Vector2.zero + new Vector2(boxCol.bounds.center.x, boxCol.bounds.center.y), 1f, grabbedItemMask);
+		RaycastHit2D hit = Physics2D.CircleCast(rigBody2D.position, 2f, Vector2.right * transform.localScale.x, 1f, grabbedItemMask);
 		if(hit == true){
 			grabbedItem = hit.transform.gameObject.GetComponent<ProductObject>();
 
