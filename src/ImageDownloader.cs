@@ -19,12 +19,12 @@ public class ImageDownloader : MonoBehaviour
 	private IEnumerator DownloadAll(List<ProductData> items)
 	{
 		progress = 0;
+		Directory.CreateDirectory(Application.dataPath + "/Resources/Pictures");
 		for (int i = 0; i < items.Count; i++)
 		{
 			WWW www = new WWW(items[i].url);
 			yield return www;
 
-			Directory.CreateDirectory(Application.dataPath + "/Resources/Pictures");
 			File.WriteAllBytes(Application.dataPath + "/Resources/Pictures/" + items[i].QID + ".png", www.texture.EncodeToPNG());
 			progress = (i + 1f) / items.Count;
 		}

@@ -45,9 +45,8 @@ public class SPARQL_Request {
         // Each request replaces response, so progress and text always refer to the latest request.
         response = new WWW(RequestUrl + "&query=" + WWW.EscapeURL(query));
         yield return response;
-        // Save JSON, unless the request failed
-        if (string.IsNullOrEmpty(response.error)) saveAsJSON(fileName, response.text);
-        else Debug.Log(response.error);
+        // Save JSON
+        saveAsJSON(fileName, response.text);
     }
 
     public IEnumerator ArtistUndSkulpturen(string fileName)
@@ -56,9 +55,8 @@ public class SPARQL_Request {
         string query = string.Format(ArtisUnd, Struktur);
         response = new WWW(RequestUrl + "&query=" + WWW.EscapeURL(query));
         yield return response;
-        // Save JSON, unless the request failed
-        if (string.IsNullOrEmpty(response.error)) saveAsJSON(fileName, response.text);
-        else Debug.Log(response.error);
+        // Save JSON
+        saveAsJSON(fileName, response.text);
     }
 
     public IEnumerator GetJSONforQNumber(string fileName, string QNumber)
@@ -69,16 +67,19 @@ public class SPARQL_Request {
         response = new WWW(queryURL);
         yield return response;
 
-        // Save JSON, unless the request failed
-        if (string.IsNullOrEmpty(response.error)) saveAsJSON(fileName, response.text);
-        else Debug.Log(response.error);
+        // Save JSON
+        saveAsJSON(fileName, response.text);
     }
 
     /// <summary>
     /// fileName gets ".json" appended and is resolved against the working directory. An existing
-    /// file of that name is overwritten.
+    /// file of that name is overwritten, unless the latest request failed: then its error is logged.
     /// </summary>
     private void saveAsJSON(string fileName, string content){
+        if(!string.IsNullOrEmpty(response.error)){
+            Debug.Log(response.error);
+            return;
+        }
         string saveName = "{0}.json";
         saveName = string.Format(saveName, fileName);
         using (StreamWriter outputFile = File.CreateText(saveName))
