@@ -44,8 +44,8 @@ public class CharMovement : MonoBehaviour {
 	}
 
 	public void Grab(){
-		// Grabbing is refused once FreeItemSlotCount reaches MaxSlotCount.
-		if(GameController.instance.FreeItemSlotCount >= GameController.instance.MaxSlotCount)
+		// Grabbing is refused once UsedItemSlotCount reaches MaxSlotCount.
+		if(GameController.instance.UsedItemSlotCount >= GameController.instance.MaxSlotCount)
 		{
 			Debug.Log("Inventory is full");
 			return;
@@ -75,7 +75,7 @@ public class CharMovement : MonoBehaviour {
 	}
 
 	public void GrabItem(ProductObject grabbedItemProductObject){
-        if(GameController.instance.FreeItemSlotCount >= GameController.instance.MaxSlotCount){
+        if(GameController.instance.UsedItemSlotCount >= GameController.instance.MaxSlotCount){
             GameController.instance.InvetoryIsFull();
             return;
         }
@@ -109,7 +109,7 @@ public class CharMovement : MonoBehaviour {
 		grabMode = false;
 		animator.SetBool("Grab", grabMode);
 
-        if(GameController.instance.FreeItemSlotCount >= GameController.instance.MaxSlotCount){
+        if(GameController.instance.UsedItemSlotCount >= GameController.instance.MaxSlotCount){
             GameController.instance.InvetoryIsFull();
         }
 	}

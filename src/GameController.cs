@@ -20,10 +20,7 @@ public class GameController : MonoBehaviour
 
 	public int MaxSlotCount { get { return maxSlotCount; } }
 
-	/// <summary>
-	/// The slots in use.
-	/// </summary>
-	public int FreeItemSlotCount { get { return inventory.Count; } }
+	public int UsedItemSlotCount { get { return inventory.Count; } }
 
 	private int Score { get { return itemsToCollect.Count(item => item.isCollect); } }
 

@@ -37,14 +37,14 @@ public class UIManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// When active, shows the forbidden cursor once the free slot count reaches the maximum slot
+	/// When active, shows the forbidden cursor once the used slot count reaches the maximum slot
 	/// count, otherwise the active cursor.
 	/// </summary>
 	public void SetCursor(bool active)
 	{
 		if(active)
 		{
-			if(GameController.instance.FreeItemSlotCount >= GameController.instance.MaxSlotCount)
+			if(GameController.instance.UsedItemSlotCount >= GameController.instance.MaxSlotCount)
 				Cursor.SetCursor(forbittenCursor, new Vector2(0, 0), CursorMode.Auto);
 			else
 				Cursor.SetCursor(activeCursor, new Vector2(0, 0), CursorMode.Auto);

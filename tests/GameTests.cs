@@ -53,7 +53,7 @@ public class GameTests
 		Player.transform.position = new Vector3(-20f, 0f, 0f);
 		Input.buttonsDown.Add("Fire1");
 		Frames(1);
-		Assert.Equal(0, GameController.instance.FreeItemSlotCount);
+		Assert.Equal(0, GameController.instance.UsedItemSlotCount);
 		Player.transform.position = picture.transform.position - new Vector3(1f, 3f, 0f);
 		Input.buttonsDown.Add("Fire1");
 		Frames(1);
@@ -83,7 +83,7 @@ public class GameTests
 		Frames(1);
 		Assert.Equal(new[] { "cursor: active", "cursor: normal", "cursor: forbidden", "Inventory is full", "Inventory is full" },
 			Printed().Split('\n').Where(line => line.StartsWith("cursor") || line.StartsWith("Inventory")));
-		Assert.Equal(0, GameController.instance.FreeItemSlotCount);
+		Assert.Equal(0, GameController.instance.UsedItemSlotCount);
 	}
 
 	[Fact]
