@@ -61,7 +61,7 @@ public class DungeonBuilder : MonoBehaviour {
 	{
 		// Each room spawns at the previous room's endPoint with its rotation, so the rooms chain
 		// in sequence.
-		GameObject room = (GameObject)Instantiate(roomPrefab, lastRoom.endPoint.position, lastRoom.transform.rotation);
+		GameObject room = Instantiate(roomPrefab, lastRoom.endPoint.position, lastRoom.transform.rotation);
 		Room newRoom = room.GetComponent<Room>();
 
 		// new room links up to the tail of the old one

@@ -17,9 +17,9 @@ public class Object
 	public static void DontDestroyOnLoad(Object target) { }
 
 	// Clones the hierarchy, points its inner references at the clones, activates and wakes the clone.
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 	{
-		GameObject source = (GameObject)original;
+		GameObject source = original as GameObject;
 		Dictionary<object, object> map = new Dictionary<object, object>();
 		foreach (Transform t in source.transform.Hierarchy())
 		{
@@ -51,7 +51,7 @@ public class Object
 		root.active = true;
 		Engine.Show(root.name + " shown at " + position);
 		root.Wake();
-		return root;
+		return root as T;
 	}
 
 	private static object Map(object value, Dictionary<object, object> map) => value != null && map.TryGetValue(value, out object clone) ? clone : value;
