@@ -32,14 +32,14 @@ public class SummeryPanel : UIPanel
         {
             headline.text = "Congratulation you got a new high score!";
             headline.color = highScoreColor;
-            scoreText.text = string.Format("new highscore: " + score);
+            scoreText.text = "new highscore: " + score;
             scoreText.color = highScoreColor;
         }
         else
         {
             headline.text = "You collect:";
             headline.color = baseColor;
-            scoreText.text = string.Format("your score: " + score);
+            scoreText.text = "your score: " + score;
             scoreText.color = baseColor;
         }
     }
