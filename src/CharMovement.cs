@@ -39,7 +39,7 @@ public class CharMovement : MonoBehaviour {
 			transform.localScale = new Vector3(-1f, 1f, 1f);
 		}
 
-		animator.SetBool("Movement", horDirection == 0 ? false : true);
+		animator.SetBool("Movement", horDirection != 0);
 		rigBody2D.MovePosition(rigBody2D.position + Vector2.right * (horDirection * speed));
 	}
 
@@ -53,21 +53,20 @@ public class CharMovement : MonoBehaviour {
 
 		// Only colliders on grabbedItemMask can be hit.
 		RaycastHit2D hit = Physics2D.CircleCast(rigBody2D.position, 2f, Vector2.right * transform.localScale.x, 1f, grabbedItemMask);
-		if(hit == true){
+		if(hit){
 			grabbedItem = hit.transform.gameObject.GetComponent<ProductObject>();
 
-			ProductObject collectable = grabbedItem;
 			// grabbedItem stays assigned even when the hit has no ProductObject or no Data. Only
 			// GrappedItemCollected resets it.
-			if(collectable == null){
+			if(grabbedItem == null){
 				return;
 			}
 
-            if(collectable.Data == null){
+            if(grabbedItem.Data == null){
                 return;
             }
 
-			GameController.instance.UpdateInventory(collectable);
+			GameController.instance.UpdateInventory(grabbedItem);
 
 			grabMode = true;
 			animator.SetBool("Grab", grabMode);

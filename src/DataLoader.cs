@@ -15,7 +15,6 @@ public class DataLoader : MonoBehaviour
     public bool IsLoadData
     {
         get { return isReady; }
-        private set { }
     }
 
     private float dataDownloadProgress;
@@ -24,8 +23,7 @@ public class DataLoader : MonoBehaviour
 
     public ImageDownloader imageDownloader;
 
-    public bool IsLoadImages { get => imageDownloader != null && imageDownloader.Progress > 0;
-        private set{} }
+    public bool IsLoadImages { get => imageDownloader != null && imageDownloader.Progress > 0; }
 
     public float ImageDownloadProgress => imageDownloader != null ? imageDownloader.Progress : 0; 
 
@@ -76,8 +74,6 @@ public class DataLoader : MonoBehaviour
 
         JSONObject CorpusNamenBindings = CorpusNamen.GetField("bindings");
 
-        JSONObject bindings = new JSONObject();
-
         System.Random rng = new System.Random();
         int i = 0;
         // A shuffled index order gives a different selection each run. With 3 bindings it is some
@@ -111,7 +107,7 @@ public class DataLoader : MonoBehaviour
 
 				ProductData data = new ProductData(vorname_nachnameQid[vorname_nachnameQid.Length - 1],
                                                    vonaName.GetField("value").str,
-                                                   url.ToString());
+                                                   url);
 
                 proData.Add(data);
                 usedNames.Add(fullName);

@@ -32,7 +32,7 @@ public class DownLoadImage : MonoBehaviour
             byte[] b = texture.EncodeToPNG();
 
             Directory.CreateDirectory(Application.dataPath + "/Resources/Pictures");
-            FileStream fs = File.Create(Application.dataPath + "/Resources/Pictures/" + proObject.Data.QID.ToString() + ".png");
+            FileStream fs = File.Create(Application.dataPath + "/Resources/Pictures/" + proObject.Data.QID + ".png");
             BinaryWriter bw = new BinaryWriter(fs);
 
             bw.Write(b);

@@ -18,7 +18,6 @@ public class LoadTexture : MonoBehaviour
         GetComponent<Renderer>().material.mainTexture = www.texture;
 
         Texture2D tex = www.texture;
-        string[] fName = url.Split('/');
 
         // The bytes are PNG encoded even though the file name ends in .jpg.
         var bytes = tex.EncodeToPNG();

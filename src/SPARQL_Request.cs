@@ -80,8 +80,7 @@ public class SPARQL_Request {
             Debug.Log(response.error);
             return;
         }
-        string saveName = "{0}.json";
-        saveName = string.Format(saveName, fileName);
+        string saveName = string.Format("{0}.json", fileName);
         using (StreamWriter outputFile = File.CreateText(saveName))
         {
             outputFile.WriteLine(content);
@@ -99,7 +98,6 @@ public class SPARQL_Request {
             linesInFile = ReadingFile.ReadToEnd();
         }
 
-        JSONObject jsonObject = new JSONObject(linesInFile);
-        return jsonObject;
+        return new JSONObject(linesInFile);
     }
 }

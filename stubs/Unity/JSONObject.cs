@@ -9,8 +9,6 @@ public class JSONObject
 
 	private readonly JsonElement element;
 
-	public JSONObject() { }
-
 	public JSONObject(string json) => element = JsonDocument.Parse(json).RootElement;
 
 	private JSONObject(JsonElement element) => this.element = element;
