@@ -34,7 +34,7 @@ public class CharMovement : MonoBehaviour {
 	/// </summary>
 	public void Move(float horDirection){
 		if(horDirection > 0){
-			transform.localScale = new Vector3(1f, 1f, 1f);
+			transform.localScale = Vector3.one;
 		} else if(horDirection < 0){
 			transform.localScale = new Vector3(-1f, 1f, 1f);
 		}

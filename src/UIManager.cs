@@ -45,13 +45,13 @@ public class UIManager : MonoBehaviour {
 		if(active)
 		{
 			if(GameController.instance.UsedItemSlotCount >= GameController.instance.MaxSlotCount)
-				Cursor.SetCursor(forbittenCursor, new Vector2(0, 0), CursorMode.Auto);
+				Cursor.SetCursor(forbittenCursor, Vector2.zero, CursorMode.Auto);
 			else
-				Cursor.SetCursor(activeCursor, new Vector2(0, 0), CursorMode.Auto);
+				Cursor.SetCursor(activeCursor, Vector2.zero, CursorMode.Auto);
 		}
 		else
 		{
-			Cursor.SetCursor(normalCursor, new Vector2(0, 0), CursorMode.Auto);
+			Cursor.SetCursor(normalCursor, Vector2.zero, CursorMode.Auto);
 		}
 	}
 }

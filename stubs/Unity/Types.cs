@@ -31,6 +31,8 @@ public struct Vector3
 
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
+	public static Vector3 one => new Vector3(1f, 1f, 1f);
+
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
